@@ -12,6 +12,7 @@ public enum NativeUtilsResult
     PrinterError = 4,
     LicenseError = 5,
     ProcessError = 6,
+    FileAccessDenied = 7,
     /// <summary>
     /// Kept far from the contiguous codes so new specific codes can be added below it without
     /// renumbering.

@@ -13,7 +13,7 @@ public class NativeUtils
 	[JSExport]
 	public NativeUtils()
 	{
-		Logger.Log(LogLevel.INFO, "Initializing C# NativeUtils (Windows)");
+		Logger.Log(LogLevel.Info, "Initializing C# NativeUtils (Windows)");
 	}
 
 	[JSExport]
@@ -35,7 +35,7 @@ public class NativeUtils
 		catch (Exception ex)
 		{
 			// Any failure is reported as unusable rather than thrown to the JavaScript caller.
-			Logger.Log(LogLevel.ERROR, "Error checking process status", ex);
+			Logger.Log(LogLevel.Error, "Error checking process status", ex);
 			return false;
 		}
 	}

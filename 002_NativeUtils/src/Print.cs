@@ -31,7 +31,7 @@ public class Print
         try
         {
             var license = new License();
-            // A malformed licence is reported as PdfOpenFailed, the same code as an unexpected
+            // A malformed licence is reported as LicenseError, the same code as an unexpected
             // failure, so callers cannot tell the two apart by code.
             license.SetLicense(licensePath); // pass the PATH, not the bytes
 
@@ -41,7 +41,7 @@ public class Print
         catch (InvalidDataException ex)
         {
             Logger.Log(LogLevel.Error, $"Invalid Aspose license format: {ex.Message}", ex);
-            return (int)NativeUtilsResult.PdfOpenFailed;
+            return (int)NativeUtilsResult.LicenseError;
         }
         catch (FileNotFoundException ex)
         {
@@ -52,12 +52,12 @@ public class Print
         catch (UnauthorizedAccessException ex)
         {
             Logger.Log(LogLevel.Error, $"Access denied to license file: {licensePath}", ex);
-            return (int)NativeUtilsResult.AccessDenied;
+            return (int)NativeUtilsResult.FileAccessDenied;
         }
         catch (Exception ex)
         {
             Logger.Log(LogLevel.Error, $"Unexpected error loading Aspose license: {ex.Message}", ex);
-            return (int)NativeUtilsResult.PdfOpenFailed;
+            return (int)NativeUtilsResult.LicenseError;
         }
     }
     public int PrintPdfFile(JSValue printOptions)
@@ -123,14 +123,14 @@ public class Print
         if (options.ScaleFactor != null)
         {
             viewer.ScaleFactor = options.ScaleFactor.Value;
-            Logger.Log(LogLevel.Verbose, $"ScaleFactor: {options.ScaleFactor.Value}");
+            Logger.Log(LogLevel.Debug, $"ScaleFactor: {options.ScaleFactor.Value}");
         }
         // An explicit resolution always wins. 300 DPI is applied only when rasterizing and no
         // resolution was requested; vector printing keeps the viewer default.
         if (options.Resolution.HasValue)
         {
             viewer.Resolution = options.Resolution.Value;
-            Logger.Log(LogLevel.Verbose, $"Resolution: {options.Resolution.Value}");
+            Logger.Log(LogLevel.Debug, $"Resolution: {options.Resolution.Value}");
         }
         else if (options.PrintAsImage)
         {
@@ -144,10 +144,10 @@ public class Print
         if (!string.IsNullOrEmpty(options.PrintJobName))
         {
             viewer.PrinterJobName = options.PrintJobName;
-            Logger.Log(LogLevel.Verbose, $"PrinterJobName: {options.PrintJobName}");
+            Logger.Log(LogLevel.Debug, $"PrinterJobName: {options.PrintJobName}");
         }
 
-        Logger.Log(LogLevel.Verbose, $"Viewer configured - AutoResize: {options.AutoResize}, AutoRotate: {options.AutoRotate}, PrintAsImage: {options.PrintAsImage}");
+        Logger.Log(LogLevel.Debug, $"Viewer configured - AutoResize: {options.AutoResize}, AutoRotate: {options.AutoRotate}, PrintAsImage: {options.PrintAsImage}");
     }
 
     private static (PrinterSettings, PageSettings) CreatePrintSettings(PrintOptions options)
@@ -157,7 +157,7 @@ public class Print
         // Check if we should use minimal settings (printer defaults mode)
         if (options.UseDefaultPrinterSettings)
         {
-            Logger.Log(LogLevel.Verbose, "Using minimal printer settings (printer defaults)");
+            Logger.Log(LogLevel.Debug, "Using minimal printer settings (printer defaults)");
             // Printer-defaults mode skips ConfigurePageSettings entirely, so colour, landscape,
             // margins, paper and copies all come from the driver, and margins may stay unset.
             return CreateMinimalPrintSettings(options);
@@ -171,7 +171,7 @@ public class Print
         // The key insight: if ANY printer-specific option is set, we need custom settings
         if (HasValidPrinterOptions(options))
         {
-            Logger.Log(LogLevel.Verbose, "Using custom printer settings");
+            Logger.Log(LogLevel.Debug, "Using custom printer settings");
             printerSettings = new PrinterSettings();
             ConfigurePrinterSettings(printerSettings, options); // Handle custom beyond default
             pageSettings = new PageSettings(printerSettings);
@@ -179,7 +179,7 @@ public class Print
         }
         else
         {
-            Logger.Log(LogLevel.Verbose, "Using default printer settings");
+            Logger.Log(LogLevel.Debug, "Using default printer settings");
             // No printer name is assigned on this branch, so ExecutePrintJob fails with "Printer
             // name must be set" unless the PrinterSettings constructor fills one in.
             printerSettings = new PrinterSettings();
@@ -205,11 +205,11 @@ public class Print
             if (IsPrinterValid(options.PrinterName))
             {
                 printerSettings.PrinterName = options.PrinterName;
-                Logger.Log(LogLevel.Verbose, $"Using specified printer: {options.PrinterName}");
+                Logger.Log(LogLevel.Debug, $"Using specified printer: {options.PrinterName}");
             }
             else
             {
-                Logger.Log(LogLevel.Warn, $"Specified printer '{options.PrinterName}' not found, falling back to default");
+                Logger.Log(LogLevel.Warning, $"Specified printer '{options.PrinterName}' not found, falling back to default");
                 SetDefaultPrinter(printerSettings);
             }
         }
@@ -222,7 +222,7 @@ public class Print
         // Create PageSettings from PrinterSettings - this picks up the printer's default page settings
         var pageSettings = new PageSettings(printerSettings);
         
-        Logger.Log(LogLevel.Verbose, $"Created minimal print settings for printer: {printerSettings.PrinterName}");
+        Logger.Log(LogLevel.Debug, $"Created minimal print settings for printer: {printerSettings.PrinterName}");
         return (printerSettings, pageSettings);
     }
 
@@ -262,7 +262,7 @@ public class Print
             pageSettings.PrinterResolution = options.PrinterResolution;
         }
 
-        Logger.Log(LogLevel.Verbose,
+        Logger.Log(LogLevel.Debug,
             $"Page settings - Color: {(options.Color.HasValue ? options.Color.Value.ToString() : "(printer default)")}, Landscape: {options.Landscape}, PaperSize: {pageSettings.PaperSize?.PaperName ?? "Default"}, PaperSource: {options.PaperSource?.SourceName ?? "Default"}");
     }
 
@@ -281,7 +281,7 @@ public class Print
         {
             // Explicit duplex setting provided by user - use it
             printerSettings.Duplex = options.Duplex;
-            Logger.Log(LogLevel.Verbose, $"Using explicitly specified duplex mode: {options.Duplex}");
+            Logger.Log(LogLevel.Debug, $"Using explicitly specified duplex mode: {options.Duplex}");
         }
         else
         {
@@ -310,12 +310,12 @@ public class Print
                 }
                 else
                 {
-                    Logger.Log(LogLevel.Warn, $"Could not determine default duplex setting for printer '{printerNameToQuery}', Aspose.PDF will use its default (Simplex)");
+                    Logger.Log(LogLevel.Warning, $"Could not determine default duplex setting for printer '{printerNameToQuery}', Aspose.PDF will use its default (Simplex)");
                 }
             }
             else
             {
-                Logger.Log(LogLevel.Warn, "No valid printer name available to query default duplex setting");
+                Logger.Log(LogLevel.Warning, "No valid printer name available to query default duplex setting");
             }
         }
         
@@ -341,7 +341,7 @@ public class Print
             }
             else
             {
-                Logger.Log(LogLevel.Warn, $"Specified printer '{options.PrinterName}' not found, falling back to default");
+                Logger.Log(LogLevel.Warning, $"Specified printer '{options.PrinterName}' not found, falling back to default");
                 SetDefaultPrinter(printerSettings);
             }
         }
@@ -350,7 +350,7 @@ public class Print
             SetDefaultPrinter(printerSettings);
         }
 
-        Logger.Log(LogLevel.Verbose,
+        Logger.Log(LogLevel.Debug,
             $"Custom printer settings - Copies: {options.Copies?.ToString() ?? "Default"}, Duplex: {printerSettings.Duplex}, Printer: {printerSettings.PrinterName ?? "Default"}");
     }
 
@@ -359,7 +359,7 @@ public class Print
         if (string.IsNullOrWhiteSpace(licensePath))
         {
             Logger.Log(LogLevel.Error, "No Aspose license provided.");
-            return NativeUtilsResult.InvalidArguments;
+            return NativeUtilsResult.InvalidInput;
         }
 
         if (!File.Exists(licensePath))
@@ -377,14 +377,14 @@ public class Print
         if (!RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
         {
             Logger.Log(LogLevel.Error, "This method is only supported on Windows.");
-            return NativeUtilsResult.UnsupportedOS;
+            return NativeUtilsResult.UnsupportedPlatform;
         }
 
         // HasProperty alone would accept a number or null; IsString rejects these before the cast.
         if (!printOptions.HasProperty("filePath") || !printOptions.GetProperty("filePath").IsString())
         {
             Logger.Log(LogLevel.Error, "'filePath' is required in print options.");
-            return NativeUtilsResult.InvalidArguments;
+            return NativeUtilsResult.InvalidInput;
         }
 
         var filePath = (string)printOptions.GetProperty("filePath");
@@ -392,7 +392,7 @@ public class Print
         if (string.IsNullOrWhiteSpace(filePath))
         {
             Logger.Log(LogLevel.Error, "'filePath' cannot be empty.");
-            return NativeUtilsResult.InvalidArguments;
+            return NativeUtilsResult.InvalidInput;
         }
 
         if (!File.Exists(filePath))
@@ -429,7 +429,7 @@ public class Print
     
     /// <summary>
     /// Throws InvalidOperationException when no default printer exists; HandlePrintException maps
-    /// that to PrintFailed.
+    /// that to PrinterError.
     /// </summary>
     private static void SetDefaultPrinter(PrinterSettings printerSettings)
     {
@@ -440,11 +440,11 @@ public class Print
             if (!string.IsNullOrEmpty(defaultPrinterName))
             {
                 printerSettings.PrinterName = defaultPrinterName;
-                Logger.Log(LogLevel.Verbose, $"Using default printer: {defaultPrinterName}");
+                Logger.Log(LogLevel.Debug, $"Using default printer: {defaultPrinterName}");
             }
             else
             {
-                Logger.Log(LogLevel.Warn, "No default printer available on system");
+                Logger.Log(LogLevel.Warning, "No default printer available on system");
                 throw new InvalidOperationException("No printers available on the system");
             }
         }
@@ -460,7 +460,7 @@ public class Print
         var options = PrintOptionsBuilder.ParsePrintParameters(printOptions);
 
         // A null result is turned into an ArgumentException, which HandlePrintException maps to
-        // InvalidArguments.
+        // InvalidInput.
         if (options == null)
         {
             Logger.Log(LogLevel.Error, "Failed to parse print parameters.");
@@ -517,7 +517,7 @@ public class Print
     {
         // These checks run before printing. PrintDocumentWithSettings is not handed a null
         // PaperSize (see the comment in ConfigurePageSettings) or an unnamed printer; both
-        // failures become PrintFailed.
+        // failures become PrinterError.
         if (pageSettings == null || printerSettings == null)
         {
             Logger.Log(LogLevel.Error, "Print settings validation failed.");
@@ -538,7 +538,7 @@ public class Print
 
         Logger.Log(LogLevel.Info, "[Print] ========== STARTING PRINT JOB ==========");
         Logger.Log(LogLevel.Info, $"[Print] Printer: {printerSettings.PrinterName}");
-        Logger.Log(LogLevel.Verbose,
+        Logger.Log(LogLevel.Debug,
             $"[Print] PaperSize: {pageSettings.PaperSize!.PaperName}, Color: {(pageSettings.Color ? "color" : "grayscale")}");
 
         // Only logs a warning; an unsupported paper size does not stop the job.
@@ -547,7 +547,7 @@ public class Print
 
         if (pageSettings.Margins != null)
         {
-            Logger.Log(LogLevel.Verbose,
+            Logger.Log(LogLevel.Debug,
                 $"[Print] Margins: Left={pageSettings.Margins.Left}, Right={pageSettings.Margins.Right}, Top={pageSettings.Margins.Top}, Bottom={pageSettings.Margins.Bottom}");
         }
 
@@ -568,16 +568,16 @@ public class Print
             // Logged here and rethrown, so the caller still sees the original exception type when
             // mapping the result code.
             Logger.Log(LogLevel.Error, $"PrintDocumentWithSettings failed: {ex.Message}");
-            Logger.Log(LogLevel.Verbose, $"Inner exception: {ex.InnerException?.Message ?? "None"}");
-            Logger.Log(LogLevel.Verbose, $"Stack trace: {ex.StackTrace}");
+            Logger.Log(LogLevel.Debug, $"Inner exception: {ex.InnerException?.Message ?? "None"}");
+            Logger.Log(LogLevel.Debug, $"Stack trace: {ex.StackTrace}");
             throw;
         }
     }
 
     /// <summary>
     /// Order matters: the specific exceptions are tested first. ArgumentNullException is an
-    /// ArgumentException and becomes InvalidArguments, while ObjectDisposedException is an
-    /// InvalidOperationException and becomes PrintFailed.
+    /// ArgumentException and becomes InvalidInput, while ObjectDisposedException is an
+    /// InvalidOperationException and becomes PrinterError.
     /// </summary>
     private static int HandlePrintException(Exception ex, string filePath)
     {
@@ -591,19 +591,19 @@ public class Print
 
             case UnauthorizedAccessException uaEx:
                 Logger.Log(LogLevel.Error, $"Access denied to file: {filePath}");
-                return (int)NativeUtilsResult.AccessDenied;
+                return (int)NativeUtilsResult.FileAccessDenied;
 
             case InvalidOperationException ioEx:
                 Logger.Log(LogLevel.Error, $"Printer operation failed: {ioEx.Message}");
-                return (int)NativeUtilsResult.PrintFailed;
+                return (int)NativeUtilsResult.PrinterError;
 
             case ArgumentException argEx:
                 Logger.Log(LogLevel.Error, $"Invalid argument: {argEx.Message}");
-                return (int)NativeUtilsResult.InvalidArguments;
+                return (int)NativeUtilsResult.InvalidInput;
 
             default:
                 Logger.Log(LogLevel.Error, $"Unexpected error: {ex.Message}", ex);
-                return (int)NativeUtilsResult.Unknown;
+                return (int)NativeUtilsResult.UnknownError;
         }
     }
 }

@@ -26,7 +26,7 @@ namespace NativeUtils
         /// - Success: License loaded successfully
         /// - InvalidInput: License path is null, empty, or invalid
         /// - FileNotFound: License file does not exist at specified path
-        /// - InvalidLicense: License file is corrupted, has invalid format, or could not be loaded
+        /// - LicenseError: License file is corrupted, has invalid format, or could not be loaded
         /// - FileAccessDenied: Access denied to the license file
         /// </returns>
         /// <remarks>
@@ -58,10 +58,10 @@ namespace NativeUtils
             }
             catch (InvalidDataException x) // Corrupted file
             {
-                // Corrupt content is reported as InvalidLicense rather than a file error, so the
+                // Corrupt content is reported as LicenseError rather than a file error, so the
                 // caller can tell a bad licence from a missing one.
                 Logger.Log(LogLevel.Error, $"[Legacy] Invalid Aspose license format: {x.Message}", x);
-                return (int)NativeUtilsResult.InvalidLicense;
+                return (int)NativeUtilsResult.LicenseError;
             }
             catch (FileNotFoundException x) // File disappeared between validation and loading
             {
@@ -75,10 +75,10 @@ namespace NativeUtils
             }
             catch (Exception x) // Network issues, truncated content, or other errors
             {
-                // Every other failure is also folded into InvalidLicense, so this method never
+                // Every other failure is also folded into LicenseError, so this method never
                 // throws to JavaScript; it only returns a status code.
                 Logger.Log(LogLevel.Error, $"[Legacy] Unexpected error loading Aspose license: {x.Message}", x);
-                return (int)NativeUtilsResult.InvalidLicense;
+                return (int)NativeUtilsResult.LicenseError;
             }
         }
 
@@ -93,8 +93,8 @@ namespace NativeUtils
         /// - InvalidInput: Invalid print options or file path
         /// - FileNotFound: PDF file not found at specified path
         /// - FileAccessDenied: Access denied to PDF file
-        /// - PrinterOperationFailed: Printer not available or Aspose.PDF printing error
-        /// - Error: General printing or parameter validation error
+        /// - PrinterError: Printer not available or Aspose.PDF printing error
+        /// - UnknownError: General printing or parameter validation error
         /// </returns>
         public static int PrintPdfFile(JSValue printOptions)
         {
@@ -289,7 +289,7 @@ namespace NativeUtils
                 {
                     Logger.Log(LogLevel.Warning, $"[Legacy] Specified printer '{options.PrinterName}' not found, falling back to default");
                     // SetDefaultPrinter throws InvalidOperationException when no default exists,
-                    // and that is reported as PrinterOperationFailed.
+                    // and that is reported as PrinterError.
                     SetDefaultPrinter(printerSettings);
                 }
             }
@@ -709,7 +709,7 @@ namespace NativeUtils
                 // throw InvalidOperationException.
                 case InvalidOperationException:
                     Logger.Log(LogLevel.Error, $"[Legacy] Printer operation failed: {ex.Message}");
-                    return (int)NativeUtilsResult.PrinterOperationFailed;
+                    return (int)NativeUtilsResult.PrinterError;
 
                 // ArgumentNullException also lands here because it derives from ArgumentException.
                 case ArgumentException:
@@ -718,7 +718,7 @@ namespace NativeUtils
 
                 default:
                     Logger.Log(LogLevel.Error, $"[Legacy] Unexpected error: {ex.Message}", ex);
-                    return (int)NativeUtilsResult.Error;
+                    return (int)NativeUtilsResult.UnknownError;
             }
         }
         #endregion PrintPdfFile

@@ -117,7 +117,7 @@ namespace NativeUtils
                 // call. Logging before this point could overwrite it.
                 var error = Marshal.GetLastWin32Error();
                 Logger.Log(
-                    LogLevel.Warn,
+                    LogLevel.Warning,
                     $"[WindowsAPI] GetDefaultPrinter failed with error code: {error}"
                 );
                 return null;
@@ -168,7 +168,7 @@ namespace NativeUtils
             }
             catch (Exception ex)
             {
-                Logger.Log(LogLevel.Warn, $"[WindowsAPI] Error checking printer '{printerName}': {ex.Message}");
+                Logger.Log(LogLevel.Warning, $"[WindowsAPI] Error checking printer '{printerName}': {ex.Message}");
                 return false;
             }
             finally
@@ -249,7 +249,7 @@ namespace NativeUtils
             }
             catch (Exception ex)
             {
-                Logger.Log(LogLevel.Warn, $"[WindowsAPI] Error getting port name for '{printerName}': {ex.Message}");
+                Logger.Log(LogLevel.Warning, $"[WindowsAPI] Error getting port name for '{printerName}': {ex.Message}");
             }
             finally
             {
@@ -393,7 +393,7 @@ namespace NativeUtils
                 // which means the printer was read successfully and is one-sided.
                 if (!printerSettings.IsValid)
                 {
-                    Logger.Log(LogLevel.Warn, $"[WindowsAPI] Printer '{printerName}' is not valid or accessible");
+                    Logger.Log(LogLevel.Warning, $"[WindowsAPI] Printer '{printerName}' is not valid or accessible");
                     return null;
                 }
 
@@ -444,7 +444,7 @@ namespace NativeUtils
                 // advertised" apart from "printer not readable".
                 if (!printerSettings.IsValid)
                 {
-                    Logger.Log(LogLevel.Warn, $"[WindowsAPI] Printer '{printerName}' is not valid or accessible");
+                    Logger.Log(LogLevel.Warning, $"[WindowsAPI] Printer '{printerName}' is not valid or accessible");
                     return new List<string>();
                 }
 
@@ -497,7 +497,7 @@ namespace NativeUtils
             // to the log.
             if (!PaperSizeMatcher.TryMatch(requestedPaperName, driverSizes, out _))
             {
-                Logger.Log(LogLevel.Warn,
+                Logger.Log(LogLevel.Warning,
                     $"{logPrefix} ⚠ {PaperSizeMatcher.FormatMismatchDetail(requestedPaperName, driverSizes)} " +
                     $"for printer '{printerName}' — Aspose may silently substitute the driver's default.");
             }
