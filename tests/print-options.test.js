@@ -62,3 +62,12 @@ test('paperSource and mediaSource map by name without a printer', () => {
   assert.deepEqual(parse({ mediaSource: 'FormSource' }).PaperSource, formSource);
   assert.deepEqual(parse({ paperSource: 'tray-9' }).PaperSource, formSource);
 });
+
+test('paperSource is resolved against the named printer\'s own trays first', () => {
+  const tray = (paperSource, printerName = 'Stand-in Printer') => parse({ printerName, paperSource }).PaperSource;
+
+  assert.deepEqual(tray('tray 1'), { SourceName: 'Tray 1', Kind: 'Custom', RawKind: 257 });
+  assert.deepEqual(tray('Tray 2'), { SourceName: 'Tray 2 (Lower)', Kind: 'Custom', RawKind: 258 });
+  assert.deepEqual(tray('Manual Feed Tray'), { SourceName: 'Manual Feed', Kind: 'Custom', RawKind: 4 });
+  assert.deepEqual(tray('tray-2', 'Nowhere'), { SourceName: 'Tray2', Kind: 'Lower', RawKind: 0 });
+});

@@ -325,10 +325,9 @@ namespace NativeUtils
                         for (int i = 0; i < binCount; i++)
                         {
                             var kind = Marshal.ReadInt16(pBins, i * sizeof(short));
-                            // The name is read up to the first null character. A name that fills
-                            // all 24 characters of its slot has no null terminator inside the
-                            // slot, so the read would carry on into the next slot.
-                            var nameStr = Marshal.PtrToStringUni(IntPtr.Add(pBinNames, i * 24 * sizeof(char))) ?? "";
+                            // Each slot is read as its 24 characters, up to a null within it; a name that
+                            // fills the slot has no null terminator.
+                            var nameStr = Marshal.PtrToStringUni(IntPtr.Add(pBinNames, i * 24 * sizeof(char)), 24).Split('\0')[0];
 
                             // If there's no friendly name, fallback to the bin index number
                             if (string.IsNullOrWhiteSpace(nameStr))
