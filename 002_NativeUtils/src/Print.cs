@@ -180,9 +180,8 @@ public class Print
         else
         {
             Logger.Log(LogLevel.Debug, "Using default printer settings");
-            // No printer name is assigned on this branch, so ExecutePrintJob fails with "Printer
-            // name must be set" unless the PrinterSettings constructor fills one in.
             printerSettings = new PrinterSettings();
+            SetDefaultPrinter(printerSettings);
             pageSettings = new PageSettings();
             ConfigurePageSettings(pageSettings, options);
         }

@@ -254,15 +254,16 @@ namespace NativeUtils
             Logger.Log(LogLevel.Debug, $"[Legacy] Using default printer settings");
 
             // This path is reached only when no printer name, copies, page range, duplex or
-            // collate were given; the printer name is never set here, so ExecutePrintJob's check
-            // applies to whatever the new PrinterSettings holds.
+            // collate were given, so the printer is the system default.
+            var printerSettings = new PrinterSettings();
+            SetDefaultPrinter(printerSettings);
             var pageSettings = new PageSettings();
 
             // Configure page settings with options provided
             ConfigurePageSettings(pageSettings, options);
 
             // Return with default printer settings
-            return (new PrinterSettings(), pageSettings);
+            return (printerSettings, pageSettings);
         }
 
         /// <summary>
@@ -648,8 +649,6 @@ namespace NativeUtils
                 throw new InvalidOperationException("Invalid print settings.");
             }
 
-            // This catches the default-printer path, where PrinterSettings was never given a name
-            // explicitly.
             if (string.IsNullOrEmpty(printerSettings.PrinterName))
             {
                 Logger.Log(LogLevel.Error, "[Legacy] Printer name is null or empty in printerSettings.");
