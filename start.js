@@ -2,7 +2,7 @@
 // Usage: npm start -- <file.pdf> ['<options as JSON>'] [<licence file>]
 const path = require('path');
 
-const modulePath = path.join(__dirname, '002_NativeUtils', 'bin', 'Debug', 'net10.0', 'NativeUtils');
+const modulePath = path.join(__dirname, 'NativeUtils', 'bin', 'Debug', 'net10.0', 'NativeUtils');
 
 function loadNativeUtils() {
   return require('node-api-dotnet/net10.0').require(modulePath);

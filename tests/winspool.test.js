@@ -4,7 +4,7 @@ const path = require('node:path');
 
 // WindowsPrinterApi takes only strings, so node-api-dotnet's dynamic loading exposes it.
 const dotnet = require('node-api-dotnet/net10.0');
-dotnet.load(path.join(__dirname, '..', '002_NativeUtils', 'bin', 'Debug', 'net10.0', 'NativeUtils.dll'));
+dotnet.load(path.join(__dirname, '..', 'NativeUtils', 'bin', 'Debug', 'net10.0', 'NativeUtils.dll'));
 const api = dotnet.NativeUtils.WindowsPrinterApi;
 const printer = 'Stand-in Printer';
 
