@@ -134,8 +134,8 @@ public class Print
         }
         else if (options.PrintAsImage)
         {
-            viewer.Resolution = 300;
-            Logger.Log(LogLevel.Info, $"[Print] PrintAsImage is on and no resolution was requested — rasterizing at {300} DPI");
+            viewer.Resolution = PrintOptions.RasterPrintDefaultDpi;
+            Logger.Log(LogLevel.Info, $"[Print] PrintAsImage is on and no resolution was requested — rasterizing at {PrintOptions.RasterPrintDefaultDpi} DPI");
         }
 
         viewer.PrintAsImage = options.PrintAsImage;

@@ -368,11 +368,11 @@ namespace NativeUtils
             // 1. User explicitly set Duplex: use provided value
             // 2. User specified printer: query printer's default duplex capability
             // 3. Use system default printer: query system default printer's duplex capability
-            if (options.Duplex != (Duplex)(-1))
+            if (options.Duplex != Duplex.Default)
             {
                 // User explicitly set a duplex mode
                 printerSettings.Duplex = options.Duplex;
-                // (Duplex)(-1) is the "not set" marker from PrintOptions; any other value, Simplex
+                // Duplex.Default is the "not set" marker from PrintOptions; any other value, Simplex
                 // included, counts as an explicit choice.
                 Logger.Log(LogLevel.Debug, $"[Legacy] Using explicitly specified duplex mode: {options.Duplex}");
             }
@@ -536,7 +536,7 @@ namespace NativeUtils
                    options.Copies.HasValue ||
                    options.FromPage.HasValue ||
                    options.ToPage.HasValue ||
-                   options.Duplex != (Duplex)(-1) ||
+                   options.Duplex != Duplex.Default ||
                    options.Collate;
         }
 

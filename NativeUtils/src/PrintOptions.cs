@@ -74,7 +74,7 @@ namespace NativeUtils
         /// - BottomOnly: Print only bottom side (two-sided horizontal)
         /// - Vertical: Print both sides flipped for vertical binding
         /// </summary>
-        public Duplex Duplex { get; set; } = (Duplex)(-1); // Special value to indicate "not explicitly set"
+        public Duplex Duplex { get; set; } = Duplex.Default; // Special value to indicate "not explicitly set"
 
         /// <summary>
         /// Whether to collate copies when printing multiple copies.
