@@ -410,15 +410,12 @@ public class Print
     private static bool HasValidPrinterOptions(PrintOptions options)
     {
         // Comprehensive check for ANY printer-related options
-        bool hasAnyPrinterOptions =
-            !string.IsNullOrEmpty(options.PrinterName) ||
+        return !string.IsNullOrEmpty(options.PrinterName) ||
             options.Copies.HasValue ||
             options.FromPage.HasValue ||
             options.ToPage.HasValue ||
             options.Duplex != Duplex.Default ||
             options.Collate;
-
-        return hasAnyPrinterOptions;
     }
 
     private static bool IsPrinterValid(string printerName)
@@ -588,7 +585,7 @@ public class Print
                 Logger.Log(LogLevel.Error, $"PDF file not found: {fnfEx.Message}");
                 return (int)NativeUtilsResult.FileNotFound;
 
-            case UnauthorizedAccessException uaEx:
+            case UnauthorizedAccessException:
                 Logger.Log(LogLevel.Error, $"Access denied to file: {filePath}");
                 return (int)NativeUtilsResult.FileAccessDenied;
 

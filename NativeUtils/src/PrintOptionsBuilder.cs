@@ -91,9 +91,8 @@ public static class PrintOptionsBuilder
             int right = JSValueExtensions.GetIntProperty(marginsObj.Value, "right") ?? 0;
             int top = JSValueExtensions.GetIntProperty(marginsObj.Value, "top") ?? 0;
             int bottom = JSValueExtensions.GetIntProperty(marginsObj.Value, "bottom") ?? 0;
-            var margins = new Aspose.Pdf.Devices.Margins(left, right, top, bottom);
+            options.Margins = new Aspose.Pdf.Devices.Margins(left, right, top, bottom);
             Logger.Log(LogLevel.Debug, $"[ParseOptions] ✓ margins: top={top}, bottom={bottom}, left={left}, right={right} points");
-            options.Margins = margins;
         }
         else
         {
@@ -113,12 +112,12 @@ public static class PrintOptionsBuilder
             // Paper sizes are looked up by field name on PaperSizes, ignoring case, so any name
             // the normaliser produces that matches a field is accepted without a list kept here. A
             // name with no field leaves PaperSize unset.
-            var paperSizeProperty = typeof(PaperSizes).GetField(normalizedName, 
+            var paperSizeField = typeof(PaperSizes).GetField(normalizedName, 
                 BindingFlags.Public | BindingFlags.Static | BindingFlags.IgnoreCase);
             
-            if (paperSizeProperty != null)
+            if (paperSizeField != null)
             {
-                options.PaperSize = (PaperSize?)paperSizeProperty.GetValue(null);
+                options.PaperSize = (PaperSize?)paperSizeField.GetValue(null);
                 Logger.Log(LogLevel.Debug, $"[ParseOptions] ✓ paperSize: {normalizedName}" + 
                     (normalizedName != finalMediaSizeName ? $" (normalized from '{finalMediaSizeName}')" : ""));
             }
@@ -165,10 +164,9 @@ public static class PrintOptionsBuilder
             Logger.Log(LogLevel.Debug, $"[ParseOptions] ✓ paperSource: '{paperSourceName}'");
 
             // Best-practice: resolve against the actual printer so the Kind/RawKind are consistent with the driver
-            string? printerNameForSource = options.PrinterName;
-            if (!string.IsNullOrEmpty(printerNameForSource))
+            if (!string.IsNullOrEmpty(options.PrinterName))
             {
-                PaperSource? resolvedSource = ResolvePaperSourceFromPrinter(paperSourceName, printerNameForSource);
+                PaperSource? resolvedSource = ResolvePaperSourceFromPrinter(paperSourceName, options.PrinterName);
                 if (resolvedSource != null)
                 {
                     options.PaperSource = resolvedSource;
@@ -212,14 +210,14 @@ public static class PrintOptionsBuilder
         // Printer resolution
         if (JSValueExtensions.GetStringProperty(optionsObj, "printerResolution") is string printerResolution)
         {
-            var printerResName = new PrinterResolution();
+            var printerResolutionSetting = new PrinterResolution();
             // Enum.Parse throws on a name that is not a PrinterResolutionKind member, so an
             // unrecognised "printerResolution" string ends the whole parse instead of being logged
             // and skipped like the other options. Matching ignores case, so "high" and "HIGH" give
             // the same Kind.
-            printerResName.Kind = (PrinterResolutionKind)Enum.Parse(typeof(PrinterResolutionKind), printerResolution, true);
+            printerResolutionSetting.Kind = Enum.Parse<PrinterResolutionKind>(printerResolution, true);
             Logger.Log(LogLevel.Debug, $"[ParseOptions] ✓ printerResolution: {printerResolution}");
-            options.PrinterResolution = printerResName;
+            options.PrinterResolution = printerResolutionSetting;
         }
         else
         {
